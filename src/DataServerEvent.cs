@@ -1,0 +1,7 @@
+/// <summary>
+/// One timed event of the game server with its rewards; compIdx is the Idx of reward_table.
+/// </summary>
+public class DataServerEvent : CouponServerData
+{
+	public int eventIdx = 0;
+}
