@@ -1,0 +1,198 @@
+// The host's per-type setups: what a Unity scene or prefab would have set in the inspector and what the code
+// looks up beyond the builder's plain objects (array lengths, an index per element, an Animator or a
+// UIPanel where the code gets one, popups placed in a scene and hidden until opened).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public partial class Host
+{
+	void Setups()
+	{
+		// Popups placed in a scene (builder-made children) are hidden until opened and reused after closing.
+		// Roots (scenes, prefabs) stay as they are.
+		Player.Setup<BCLayer>(l => {
+			if (l.transform.parent == null)
+				return;
+			l.gameObject.SetActive(false);
+			if (l is mLayer)
+				((mLayer)l).dontDestroy = true;
+		});
+		Player.Setup<baseObj>(b => {
+			b.IsResourceFromBundle = Bundles;
+			Need<Animator>(b.fadePanel);
+			b.freeChargeBtns = Size(b.freeChargeBtns, 1);
+		});
+		Player.Setup<DevelopModeManager>(d => d.isDebugMode = DebugPanel);
+		Player.Setup<DefaultFonts>(d => d.fontObjects = Size(d.fontObjects, TransLanguageManager.languageCount));
+
+		// Scenes.
+		Player.Setup<mainManager>(m => Need<LoadingPopUp>(m.loadingObj));
+		Player.Setup<datemapManager>(d => {
+			d.placeBtn = Size(d.placeBtn, 5);
+			d.placeLock = Size(d.placeLock, 5);
+		});
+		Player.Setup<xcollection>(x => {
+			x.veils = Size(x.veils, 5);
+			x.puzzles = Size(x.puzzles, 5);
+			x.puzzleItemAnims = Size(x.puzzleItemAnims, 5);
+		});
+		Player.Setup<boyselectManager>(b => b.selectItems = Size(b.selectItems, 5));
+		Player.Setup<boySelectItem>(i => i.bIdx = Index(i));
+		Player.Setup<selectscroll>(s => {
+			s.items = Size(s.items, 5);
+			s.marks = Size(s.marks, 5);
+		});
+		Player.Setup<myroomManager>(m => {
+			m.toggles = Size(m.toggles, 3);
+			m.tags = Size(m.tags, 2);
+		});
+		// My room's tabs: toggle i shows look list i (basic, date, present), one at a time.
+		Player.Setup<UIToggle>(t => {
+			var m = Parent<myroomManager>(t);
+			if (m == null)
+				return;
+			var list = new lookList[] { m.basicLooks, m.dateLooks, m.presentLooks }[Index(t)];
+			t.group = 1;
+			list.gameObject.SetActive(false);
+			EventDelegate.Add(t.onChange, () => list.gameObject.SetActive(t.value));
+		});
+		Player.Setup<tutorialManager>(t => t.tutorialBtns = Size(t.tutorialBtns, 4));
+		Player.Setup<storycoverManager>(s => Need<UIInput>(s.InputBox.gameObject));
+
+		// Look lists: one item per catalogue row, of the list's own item class.
+		Player.Setup<lookList>(l => l.items = Size(l.items, Catalogue(l is dateLookList ? "dateLookData"
+			: l is presentLookList ? "presentLookData" : "basicLookData", 6)));
+		Player.Setup<EquipItemManager>(ItemClass);
+
+		// Popups.
+		Player.Setup<goldchargepopup>(g => {
+			g.toggle = Size(g.toggle, 3);
+			g.freeChargeBtn = Size(g.freeChargeBtn, 1);
+			g.IAPGoldBtn = Size(g.IAPGoldBtn, 3);
+			g.IAPitemName = Size(g.IAPitemName, 3);
+			g.priceLabel = Size(g.priceLabel, 3);
+			g.SNSShareBtn = Size(g.SNSShareBtn, goldchargepopup.shareEventCount);
+			g.completeBtn = Size(g.completeBtn, goldchargepopup.shareEventCount);
+		});
+		Player.Setup<halloweenselectpopup>(h => {
+			h.items = Size(h.items, 5);
+			h.priceLabels = Size(h.priceLabels, 5);
+			h.names = Size(h.names, 5);
+			h.pictures = Size(h.pictures, 5);
+			h.locks = Size(h.locks, 5);
+		});
+		Player.Setup<answerbuypopup>(a => a.items = Size(a.items, Catalogue("answerData", 5)));
+		Player.Setup<likecheckpopup>(l => l.mIcon = Size(l.mIcon, 5));
+		Player.Setup<likecheckManIcon>(i => {
+			i.BIdx = Index(i);
+			Need<Animator>(i.gameObject);
+		});
+		Player.Setup<announcepopup>(a => Need<UIPanel>(a.gameObject));
+
+		// The story scene.
+		Player.Setup<CharacterPool>(p => p.characters = Size(p.characters, 7));
+		// The pool's characters, by chIdx; a character field elsewhere (a slot, a focus wrapper) is empty in
+		// the scene, so the builder's stand-in is hidden.
+		Player.Setup<Character>(c => {
+			if (Parent<CharacterPool>(c) != null)
+				c.chIdx = Index(c);
+			else
+				c.gameObject.SetActive(false);
+		});
+		Player.Setup<CharacterObj>(c => {
+			c.positions = Size(c.positions, 3);
+			c.anims = Size(c.anims, 3);
+		});
+		Player.Setup<ColorObj>(c => Need<Animator>(c.gameObject));
+		Player.Setup<Choice>(c => {
+			c.ChoiceLabels = Size(c.ChoiceLabels, 3);
+			c.ChoiceBtn = Size(c.ChoiceBtn, 3);
+		});
+		Player.Setup<UIButton>(b => {
+			if (Parent<Choice>(b) != null)
+				Need<UISprite>(b.gameObject);
+		});
+	}
+
+	/// <summary>
+	/// The builder makes the items of a look list with the field's class (EquipItemManager); the list's own
+	/// item class takes its place.
+	/// </summary>
+	static void ItemClass(EquipItemManager c)
+	{
+		var list = Parent<lookList>(c);
+		if (list == null || c.GetType() != typeof(EquipItemManager))
+			return;
+		Type t = typeof(basicLookItem);
+		if (list is tutorialLookList)
+			t = typeof(tutorialLookItem);
+		else if (list is dateLookList)
+			t = typeof(dateLookItem);
+		else if (list is presentLookList)
+			t = typeof(presentLookItem);
+		// The children made for the plain item's fields go; the builder makes them again for the new one.
+		var kids = new List<GameObject>();
+		foreach (Transform k in c.transform)
+			kids.Add(k.gameObject);
+		kids.ForEach(UnityEngine.Object.DestroyImmediate);
+		var item = (EquipItemManager)c.gameObject.AddComponent(t);
+		int i = list.items.IndexOf(c);
+		if (i >= 0)
+			list.items[i] = item;
+		UnityEngine.Object.DestroyImmediate(c);
+	}
+
+	/// <summary>
+	/// The index of a builder-made array element, from its object name "field[i]".
+	/// </summary>
+	static int Index(Component c)
+	{
+		string n = c.gameObject.name;
+		int a = n.LastIndexOf('['), b = n.LastIndexOf(']');
+		int i;
+		return a >= 0 && b > a && int.TryParse(n.Substring(a + 1, b - a - 1), out i) ? i : 0;
+	}
+
+	static T[] Size<T>(T[] a, int n)
+	{
+		if (a == null)
+			a = new T[0];
+		if (a.Length < n)
+			Array.Resize(ref a, n);
+		return a;
+	}
+
+	static List<T> Size<T>(List<T> l, int n)
+	{
+		if (l == null)
+			l = new List<T>();
+		while (l.Count < n)
+			l.Add(default(T));
+		return l;
+	}
+
+	static T Parent<T>(Component c) where T : Component
+	{
+		return c.transform.parent == null ? null : c.transform.parent.GetComponent<T>();
+	}
+
+	/// <summary>
+	/// The component the code gets from that object (added when missing).
+	/// </summary>
+	static T Need<T>(GameObject go) where T : Component
+	{
+		var x = go.GetComponent<T>();
+		return x != null ? x : go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// The number of rows of a ShopManager catalogue list, or n when there is none.
+	/// </summary>
+	static int Catalogue(string list, int n)
+	{
+		var rows = Get(Singleton<ShopManager>.Instance, list) as System.Collections.ICollection;
+		return rows != null && rows.Count > 0 ? rows.Count : n;
+	}
+}

@@ -1,0 +1,99 @@
+// Test helper: boots the game the way example/ does (Host), with fresh prefs and the server stand-in running
+// in this process, and runs the example's commands, returning what they print.
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+
+public static class Harness
+{
+	static GameServer server;
+
+	public static Host Host { get; private set; }
+
+	/// <summary>
+	/// The prefs file of the current boot.
+	/// </summary>
+	public static string PrefsFile { get; private set; }
+
+	/// <summary>
+	/// What the last Boot printed (logs of the game's start).
+	/// </summary>
+	public static string Log { get; private set; }
+
+	/// <summary>
+	/// The server stand-in, started once for the whole test run on a free port; HTTP_PROXY points the
+	/// game's URLs at it before the first WWW. Set FixedNow to move its clock.
+	/// </summary>
+	public static GameServer Server {
+		get {
+			if (server == null) {
+				var probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+				// The server's data files come with the project reference, in data/ or beside the tests.
+				string data = Path.Combine(AppContext.BaseDirectory, "data");
+				if (!Directory.Exists(data))
+					data = AppContext.BaseDirectory;
+				server = new GameServer(port, data);
+				server.Start();
+				Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + server.Port);
+			}
+			return server;
+		}
+	}
+
+	/// <summary>
+	/// A fresh start: the engine reset, new prefs (unless keepPrefs, for a restart), the server running,
+	/// configure applied to the host's settings, the boot and a few frames.
+	/// </summary>
+	public static Host Boot(Action<Host> configure = null, bool keepPrefs = false)
+	{
+		var started = Server;
+		Player.Reset();
+		Player.Offline = false;
+		if (!keepPrefs || PrefsFile == null) {
+			PrefsFile = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"), "playerprefs.json");
+			Directory.CreateDirectory(Path.GetDirectoryName(PrefsFile));
+		}
+		Host = new Host();
+		Host.Bundles = false;
+		Host.DebugPanel = false;
+		if (configure != null)
+			configure(Host);
+		Log = Capture(() => {
+			Host.Boot(PrefsFile);
+			for (int i = 0; i < 3; i++)
+				Player.Frame();
+		});
+		return Host;
+	}
+
+	/// <summary>
+	/// Runs one example command (show, tap, click, wait) and its frame; gives what was printed.
+	/// </summary>
+	public static string Run(string command)
+	{
+		return Capture(() => Host.Run(command));
+	}
+
+	public static string Show()
+	{
+		return Host.Show();
+	}
+
+	static string Capture(Action action)
+	{
+		var old = Console.Out;
+		var sw = new StringWriter();
+		Console.SetOut(sw);
+		try {
+			action();
+		} finally {
+			Console.SetOut(old);
+		}
+		return sw.ToString();
+	}
+}
