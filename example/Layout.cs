@@ -109,7 +109,11 @@ public partial class Host
 		Player.Setup<Choice>(c => {
 			c.ChoiceLabels = Size(c.ChoiceLabels, 3);
 			c.ChoiceBtn = Size(c.ChoiceBtn, 3);
+			c.normalBtnSpriteName = "choice_btn";
+			c.answerBtnSpriteName = "choice_btn_answer";
 		});
+		// The heart's label shows and hides with it.
+		Player.Setup<StoryObj>(s => s.heartLabel.transform.SetParent(s.heartup.transform));
 		Player.Setup<UIButton>(b => {
 			if (Parent<Choice>(b) != null)
 				Need<UISprite>(b.gameObject);
