@@ -38,6 +38,17 @@ public partial class Host
 			x.puzzles = Size(x.puzzles, 5);
 			x.puzzleItemAnims = Size(x.puzzleItemAnims, 5);
 		});
+		// A piece's unlock animation is off in the scene until the code enables it.
+		Player.Setup<Animator>(a => {
+			if (Parent<xcollection>(a) != null)
+				a.enabled = false;
+		});
+		// The album: a name per boy, a cell and a lock per boy and IsAlbumUnLock column (boy * 3 + column).
+		Player.Setup<albumManager>(a => {
+			a.names = Size(a.names, 5);
+			a.cells = Size(a.cells, 15);
+			a.locks = Size(a.locks, 15);
+		});
 		Player.Setup<boyselectManager>(b => b.selectItems = Size(b.selectItems, 5));
 		Player.Setup<boySelectItem>(i => i.bIdx = Index(i));
 		Player.Setup<selectscroll>(s => {
