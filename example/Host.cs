@@ -96,7 +96,7 @@ public partial class Host
 
 	/// <summary>
 	/// The scene stack, the open layers, the gold, then every active label's text and sprite's name in the
-	/// top scene and its layers.
+	/// top scene and its layers (and the developer panel when it is shown).
 	/// </summary>
 	public string Show()
 	{
@@ -110,6 +110,9 @@ public partial class Host
 		if (scene != null)
 			roots.Add(scene);
 		roots.AddRange(layers.Where(l => scene == null || !l.transform.IsChildOf(scene.transform)).Select(l => l.gameObject));
+		var dev = Root == null ? null : Root.GetComponent<DevelopModeManager>();
+		if (dev != null && dev.debugObj.activeInHierarchy)
+			roots.Add(dev.debugObj);
 		foreach (var root in roots)
 			foreach (var w in root.GetComponentsInChildren<UIWidget>()) {
 				if (!w.gameObject.activeInHierarchy)

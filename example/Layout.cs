@@ -24,8 +24,24 @@ public partial class Host
 			Need<Animator>(b.fadePanel);
 			b.freeChargeBtns = Size(b.freeChargeBtns, 1);
 		});
-		Player.Setup<DevelopModeManager>(d => d.isDebugMode = DebugPanel);
-		Player.Setup<DefaultFonts>(d => d.fontObjects = Size(d.fontObjects, TransLanguageManager.languageCount));
+		Player.Setup<DevelopModeManager>(d => {
+			d.isDebugMode = DebugPanel;
+			// The toggles' labels sit on the panel.
+			d.enableSkipLabel.transform.SetParent(d.debugObj.transform);
+			d.enableVideoUnlockLabel.transform.SetParent(d.debugObj.transform);
+		});
+		// Slot i holds language i's font object: a UIFont (NGUI labels) and a FontBox (uGUI texts) with a
+		// font named after the language.
+		Player.Setup<DefaultFonts>(d => {
+			d.fontObjects = Size(d.fontObjects, TransLanguageManager.languageCount);
+			for (int i = 0; i < d.fontObjects.Length; i++) {
+				var font = new Font("font_" + (TransLanguageManager.LanguageType)i);
+				var go = new GameObject(font.name, typeof(UIFont), typeof(FontBox));
+				go.transform.SetParent(d.transform);
+				go.GetComponent<UIFont>().dynamicFont = go.GetComponent<FontBox>().font = font;
+				d.fontObjects[i] = go;
+			}
+		});
 
 		// Scenes.
 		Player.Setup<mainManager>(m => Need<LoadingPopUp>(m.loadingObj));
