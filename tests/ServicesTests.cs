@@ -29,13 +29,6 @@ public class ServicesTests
 		return sw.ToString();
 	}
 
-	// Player.Reset sends no OnDisable: earlier boots' baseManagers stay on the billing's static event.
-	static void BootForPurchase()
-	{
-		typeof(BecomeInappManager).GetField("InappPurchaseSucceeded", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
-		Harness.Boot();
-	}
-
 	static string ToMain()
 	{
 		return Run("tap TouchScreen", "tap companyLogoEnd", "wait 5");
@@ -147,7 +140,7 @@ public class ServicesTests
 	[Fact]
 	public void AdjustSendsTableTokens()
 	{
-		BootForPurchase();
+		Harness.Boot();
 		var adjust = Singleton<AdjustManager>.Instance;
 		string log = Capture(() => {
 			BecomeInappManager.Instance.TestOnly_CompletePurchase("phantom_global_5", 5500);

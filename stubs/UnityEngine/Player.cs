@@ -110,6 +110,12 @@ namespace UnityEngine
 			setups.Clear();
 			Resources.cache.Clear();
 			Exceptions.Clear();
+			// The plug-in stand-ins' static events forget the handlers of the destroyed objects.
+			foreach (var t in typeof(Player).Assembly.GetTypes())
+				if (!t.ContainsGenericParameters)
+					foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+						if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly)
+							f.SetValue(null, null);
 			now = 0;
 			frame = 0;
 			Offline = false;
