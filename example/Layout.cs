@@ -65,6 +65,18 @@ public partial class Host
 		Player.Setup<lookList>(l => l.items = Size(l.items, Catalogue(l is dateLookList ? "dateLookData"
 			: l is presentLookList ? "presentLookData" : "basicLookData", 6)));
 		Player.Setup<EquipItemManager>(ItemClass);
+		// The present list's share and look-change popups are popups of the scene, not of the tab (the festival
+		// select popup shares them while the tab is hidden).
+		Player.Setup<presentLookList>(l => {
+			l.sharePopup.transform.parent = l.transform.parent;
+			l.lookChangePopup.transform.parent = l.transform.parent;
+		});
+		// The preview stage is hidden until a press shows it (the previewOn animation).
+		Player.Setup<previewManager>(p => p.obj.gameObject.SetActive(false));
+		// My room's premium packs: the premium package (button and room entry), the date looks (the dress
+		// button and the date-looks tab).
+		Player.Setup<premiumPopUp>(p => p.itemIDs = p.name == "premiumPop3" || p.name == "premiumPop4"
+			? Singleton<ShopManager>.Instance.dateLookData.ConvertAll(d => d.item.ID).ToArray() : new[] { "150001" });
 
 		// Popups.
 		Player.Setup<goldchargepopup>(g => {
@@ -84,6 +96,8 @@ public partial class Host
 			h.locks = Size(h.locks, 5);
 		});
 		Player.Setup<answerbuypopup>(a => a.items = Size(a.items, Catalogue("answerData", 5)));
+		// An answer row has one buy button: the row's own is its button set's.
+		Player.Setup<answerItem>(a => a.button.buyBtn = a.buyBtn);
 		Player.Setup<likecheckpopup>(l => l.mIcon = Size(l.mIcon, 5));
 		Player.Setup<likecheckManIcon>(i => {
 			i.BIdx = Index(i);
