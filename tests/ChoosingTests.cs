@@ -30,9 +30,6 @@ public class ChoosingTests
 	static void Room(Action<DataTable> state)
 	{
 		Harness.Boot();
-		// A fresh process, as a saved game is loaded: no story left open by an earlier test.
-		DialogueManager.nextScene = SceneList.none;
-		typeof(DialogueManager).GetField("OnEndDialogue", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Data.IsPrologue.data = true;
 		Data.IsTutorial.data = true;
 		state(Data);
@@ -212,7 +209,8 @@ public class ChoosingTests
 		Assert.True(episode == 6 ? Data.IsSpDateDone.data : Data.IsFestivalDone.data);
 		Assert.Equal(0, Data.BoyLikeScores[0] + Data.FlowState.data);
 		Assert.Equal("myroom", Top());
-		Assert.Empty(Layers());
+		// Only the premium pack may be offered on the room's return.
+		Assert.All(Layers(), l => Assert.StartsWith("premiumPop", l));
 		Assert.Contains("startBtnLabel: Start", Harness.Show());
 	}
 

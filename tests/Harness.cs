@@ -53,6 +53,9 @@ public static class Harness
 	{
 		var started = Server;
 		Player.Reset();
+		// A fresh process: no story left open by an earlier test (the story's settings are static).
+		DialogueManager.nextScene = SceneList.none;
+		typeof(DialogueManager).GetField("OnEndDialogue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		Player.Offline = false;
 		if (!keepPrefs || PrefsFile == null) {
 			PrefsFile = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"), "playerprefs.json");
