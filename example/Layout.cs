@@ -76,6 +76,26 @@ public partial class Host
 			g.SNSShareBtn = Size(g.SNSShareBtn, goldchargepopup.shareEventCount);
 			g.completeBtn = Size(g.completeBtn, goldchargepopup.shareEventCount);
 		});
+		// Its tabs: toggle i shows page i (gold packs, free gold, SNS gold), one at a time; a completed
+		// button shows once its event is done. The page is found from the toggle, as the popup is a copy.
+		Player.Setup<UIToggle>(t => {
+			var g = Parent<goldchargepopup>(t);
+			if (g == null)
+				return;
+			int i = Index(t);
+			var page = new GameObject("page" + i).transform;
+			page.SetParent(g.transform, false);
+			var parts = new[] { new object[] { g.IAPGoldBtn, g.IAPitemName, g.priceLabel },
+				new object[] { g.freeChargeBtn, g.videoLabel, g.videoPriceLabel },
+				new object[] { g.SNSShareBtn, g.completeBtn } }[i];
+			foreach (var p in parts)
+				foreach (var o in p as System.Collections.IList ?? new[] { p })
+					(o as GameObject ?? ((Component)o).gameObject).transform.SetParent(page, false);
+			Array.ForEach(i == 2 ? g.completeBtn : new GameObject[0], b => b.SetActive(false));
+			page.gameObject.SetActive(false);
+			t.group = 2;
+			EventDelegate.Add(t.onChange, () => UIToggle.current.transform.parent.Find("page" + Index(UIToggle.current)).gameObject.SetActive(UIToggle.current.value));
+		});
 		Player.Setup<halloweenselectpopup>(h => {
 			h.items = Size(h.items, 5);
 			h.priceLabels = Size(h.priceLabels, 5);
