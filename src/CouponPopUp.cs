@@ -61,7 +61,7 @@ public class CouponPopUp : mLayer {
 	}
 	
 	/// <summary>
-	/// Normalises codes to the XXXX-XXXX-XXXX form. Example: "ab-cd12-34efgh56" strips to 12
+	/// Normalises codes to the XXXX-XXXX-XXXX form. Example: "ab-cd12-34efgh" strips to 12
 	/// characters and becomes "abcd-1234-efgh". Codes that are not 12 characters after stripping
 	/// dashes are returned as typed.
 	/// </summary>
