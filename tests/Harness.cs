@@ -52,6 +52,12 @@ public static class Harness
 	public static Host Boot(Action<Host> configure = null, bool keepPrefs = false)
 	{
 		var started = Server;
+		// The last boot's scene and persistent root go with their messages first, so the handlers they put on
+		// the plug-ins' static events (baseManager's gold for a purchase or a video) go with them.
+		if (Host != null && Host.Scene() != null)
+			UnityEngine.Object.DestroyImmediate(Host.Scene());
+		if (Host != null && Host.Root != null)
+			UnityEngine.Object.DestroyImmediate(Host.Root);
 		Player.Reset();
 		Player.Offline = false;
 		if (!keepPrefs || PrefsFile == null) {
