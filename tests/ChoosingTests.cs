@@ -2,17 +2,12 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Xunit;
+using static Harness;
 
 // J16-J19: boy select, endings, date map, festival, from a saved state in my room.
 public class ChoosingTests
 {
 	static DataTable Data { get { return Singleton<DataTable>.Instance; } }
-
-	static void Run(params string[] commands)
-	{
-		foreach (var c in commands)
-			Harness.Run(c);
-	}
 
 	static string[] Layers()
 	{

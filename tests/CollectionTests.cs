@@ -10,8 +10,7 @@ public class CollectionTests
 	static DataTable ToMain()
 	{
 		Harness.Boot();
-		foreach (var c in new[] { "tap TouchScreen", "tap companyLogoEnd", "wait 5", "tap EndLayer" })
-			Harness.Run(c);
+		Harness.ToMain();
 		Assert.Equal(new[] { "main" }, Harness.Host.Scenes());
 		return Singleton<DataTable>.Instance;
 	}

@@ -2,6 +2,7 @@
 // in this process, and runs the example's commands, returning what they print.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -87,11 +88,19 @@ public static class Harness
 	}
 
 	/// <summary>
-	/// Runs one example command (show, tap, click, wait) and its frame; gives what was printed.
+	/// Runs example commands (show, tap, click, wait) in turn, each with its frame; gives what was printed.
 	/// </summary>
-	public static string Run(string command)
+	public static string Run(params string[] commands)
 	{
-		return Capture(() => Host.Run(command));
+		return string.Concat(commands.Select(c => Capture(() => Host.Run(c))));
+	}
+
+	/// <summary>
+	/// From the permission screen through the intro to main, with the daily reward popup closed.
+	/// </summary>
+	public static string ToMain()
+	{
+		return Run("tap TouchScreen", "tap companyLogoEnd", "wait 5", "tap EndLayer");
 	}
 
 	public static string Show()
@@ -99,7 +108,7 @@ public static class Harness
 		return Host.Show();
 	}
 
-	static string Capture(Action action)
+	public static string Capture(Action action)
 	{
 		var old = Console.Out;
 		var sw = new StringWriter();

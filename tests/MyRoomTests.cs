@@ -18,8 +18,7 @@ public class MyRoomTests
 	static string Enter(Action<DataTable> save = null, int gold = 0)
 	{
 		Harness.Boot();
-		foreach (var c in new[] { "tap TouchScreen", "tap companyLogoEnd", "wait 5", "tap EndLayer" })
-			Harness.Run(c);
+		Harness.ToMain();
 		Data.IsPrologue.data = true;
 		Data.IsTutorial.data = true;
 		if (save != null)

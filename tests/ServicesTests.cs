@@ -6,29 +6,12 @@ using SaveDataType;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Harness;
 using Lang = TransLanguageManager.LanguageType;
 
 // Issue 9: bundles, timed events, Adjust, language, developer panel, save data, debug scripts.
 public class ServicesTests
 {
-	static string Run(params string[] commands)
-	{
-		return string.Concat(commands.Select(Harness.Run));
-	}
-
-	static string Capture(Action action)
-	{
-		var old = Console.Out;
-		var sw = new StringWriter();
-		Console.SetOut(sw);
-		try {
-			action();
-		} finally {
-			Console.SetOut(old);
-		}
-		return sw.ToString();
-	}
-
 	static string ToMain()
 	{
 		return Run("tap TouchScreen", "tap companyLogoEnd", "wait 5");

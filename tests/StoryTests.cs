@@ -8,8 +8,7 @@ public class StoryTests
 	static Host ToMain()
 	{
 		var host = Harness.Boot();
-		foreach (var c in new[] { "tap TouchScreen", "tap companyLogoEnd", "wait 5", "tap EndLayer" })
-			Harness.Run(c);
+		Harness.ToMain();
 		Assert.Equal(new[] { "main" }, host.Scenes());
 		return host;
 	}
@@ -187,8 +186,7 @@ public class StoryTests
 	public void SkipWorksOnlyInDeveloperMode(bool debugPanel, bool toggle)
 	{
 		Harness.Boot(h => h.DebugPanel = debugPanel);
-		foreach (var c in new[] { "tap TouchScreen", "tap companyLogoEnd", "wait 5", "tap EndLayer" })
-			Harness.Run(c);
+		Harness.ToMain();
 		if (toggle)
 			Harness.Run("tap enableSkipBtnClick");
 		try {
