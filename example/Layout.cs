@@ -44,7 +44,11 @@ public partial class Host
 		});
 
 		// Scenes.
-		Player.Setup<mainManager>(m => Need<LoadingPopUp>(m.loadingObj));
+		// The bundle progress label is part of the loading popup.
+		Player.Setup<mainManager>(m => {
+			Need<LoadingPopUp>(m.loadingObj);
+			m.progress.transform.SetParent(m.loadingObj.transform);
+		});
 		Player.Setup<datemapManager>(d => {
 			d.placeBtn = Size(d.placeBtn, 5);
 			d.placeLock = Size(d.placeLock, 5);
