@@ -28,13 +28,6 @@ public class BCScene : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The queued layers, in the order they will be shown.
-	/// </summary>
-	public IList<BCLayer> WaitLayers {
-		get { return waitLayers.AsReadOnly(); }
-	}
-
-	/// <summary>
 	/// The scene becomes the host of the popups opened from anywhere.
 	/// </summary>
 	protected virtual void Awake() {

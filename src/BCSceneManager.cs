@@ -10,7 +10,6 @@ using System.Collections.Generic;
 public class BCSceneManager : Singleton<BCSceneManager> {
 
 	public enum ACTION {
-		ACTION_NONE,
 		ACTION_PUSH,
 		ACTION_REPLACE,
 		ACTION_INSERT,
@@ -88,8 +87,6 @@ public class BCSceneManager : Singleton<BCSceneManager> {
 				stack.Add(sceneName);
 			}
 			return change(top, sceneName);
-		default:
-			return false;
 		}
 		stack.Add(sceneName);
 		return change(top, sceneName);

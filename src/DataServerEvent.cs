@@ -3,5 +3,4 @@
 /// </summary>
 public class DataServerEvent : CouponServerData
 {
-	public int eventIdx = 0;
 }

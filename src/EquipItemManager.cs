@@ -65,10 +65,6 @@ public class EquipItemManager : MonoBehaviour {
 		Send(OnUnEquipBtnClick);
 	}
 
-	public void PreviewClick() {
-		Send(OnPreviewClick);
-	}
-
 	/// <summary>
 	/// NGUI press on the row: holding it previews the look, letting go ends the preview.
 	/// </summary>

@@ -210,7 +210,7 @@ public class MasterPopUpManager : Singleton<MasterPopUpManager> {
 		show(popup);
 	}
 
-	public void openDateselectnmpopup(int bIdx, string ment, string message, EventDelegate.Callback onOk = null) {
+	public void openDateselectnmpopup(int bIdx, string ment, string message, EventDelegate.Callback onOk) {
 		dateselectnmpopup popup = load<dateselectnmpopup>("dateselectnmpopup");
 		popup.setDateselectnmpopup(bIdx, ment, message, onOk);
 		show(popup);

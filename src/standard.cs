@@ -8,34 +8,26 @@ using System.Reflection;
 public static class standard
 {
 	/// <summary>
-	/// Parses value into the member's type and assigns it: to property when it is non-null,
-	/// otherwise to field. Empty text leaves a non-string member unchanged.
+	/// Parses value into the field's type and assigns it to field (every caller passes a null
+	/// property). Empty text leaves a non-string field unchanged.
 	/// </summary>
 	public static void SetValue<T> (T target, string value, PropertyInfo property, FieldInfo field)
 	{
-		Type type = property != null ? property.PropertyType : field.FieldType;
+		Type type = field.FieldType;
 
 		if (value == string.Empty && type != typeof(string))
 			return;
 
-		object parsed = parse (value, type);
-
-		if (property != null)
-			property.SetValue (target, parsed, null);
-		else
-			field.SetValue (target, parsed);
+		field.SetValue (target, parse (value, type));
 	}
 
 	/// <summary>
-	/// string, enums (by name or number, any case) and the IConvertible types (int, bool, float,
-	/// double, long...), culture-invariant.
+	/// string and the IConvertible types (int, bool, float, double, long...), culture-invariant.
 	/// </summary>
 	public static object parse (string value, Type type)
 	{
 		if (type == typeof(string))
 			return value;
-		if (type.IsEnum)
-			return Enum.Parse (type, value.Trim (), true);
 
 		return Convert.ChangeType (value.Trim (), type, CultureInfo.InvariantCulture);
 	}

@@ -10,7 +10,6 @@ namespace SaveDataType
 	public class boolTable
 	{
 		private bool[,] _data;
-		private bool[,] _defaultValue;
 
 		private string _key = string.Empty;
 
@@ -30,13 +29,10 @@ namespace SaveDataType
 		}
 
 		/// <summary>
-		/// Stored cells win over the defaults; no defaults means all false.
+		/// Stored cells; the others stay false.
 		/// </summary>
-		public void load (bool[,] defaultValue = null)
+		public void load ()
 		{
-			_defaultValue = defaultValue != null ? (bool[,])defaultValue.Clone () : new bool[_data.GetLength (0), _data.GetLength (1)];
-			_data = (bool[,])_defaultValue.Clone ();
-
 			if (MD5Prefs.mHasKey (_key)) {
 				string[] rows = Regex.Split (MD5Prefs.mGetString (_key), "#s2#");
 				for (int i = 0; i < rows.Length && i < _data.GetLength (0); i++) {
@@ -62,12 +58,6 @@ namespace SaveDataType
 			}
 
 			MD5Prefs.mSetString (_key, table.ToString ());
-		}
-
-		public void delete ()
-		{
-			_data = (bool[,])_defaultValue.Clone ();
-			MD5Prefs.mDeleteKey (_key);
 		}
 	}
 }

@@ -71,13 +71,6 @@ namespace SaveDataType
 		}
 	}
 
-	public class intArray : mArray<int>
-	{
-		public intArray (string key, int size) : base (key, size)
-		{
-		}
-	}
-
 	public class stringArray : mArray<string>
 	{
 		public stringArray (string key, int size) : base (key, size)
@@ -88,7 +81,7 @@ namespace SaveDataType
 	/// <summary>
 	/// Like scores by boy index.
 	/// </summary>
-	public class likeScoreArray : intArray
+	public class likeScoreArray : mArray<int>
 	{
 		public likeScoreArray (string key, int size) : base (key, size)
 		{

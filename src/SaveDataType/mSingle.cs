@@ -29,7 +29,7 @@ namespace SaveDataType
 		/// <summary>
 		/// Stored data wins over the default.
 		/// </summary>
-		public void load (T defaultValue = default(T))
+		public void load (T defaultValue)
 		{
 			_defaultValue = defaultValue;
 			_data = MD5Prefs.mHasKey (_key) ? (T)standard.parse (MD5Prefs.mGetString (_key), typeof(T)) : defaultValue;
