@@ -26,14 +26,6 @@ public class UIButton : UIButtonColor
 		get { return mNormal2D; }
 		set { mNormal2D = value; var s = GetComponent<UI2DSprite>(); if (s != null) s.sprite2D = value; }
 	}
-
-	// The message UICamera sends on a tap.
-	protected virtual void OnClick()
-	{
-		if (current != null || !isEnabled) return;
-		current = this;
-		try { EventDelegate.Execute(onClick); } finally { current = null; }
-	}
 }
 
 public class UIToggle : UIWidgetContainer

@@ -31,9 +31,6 @@ public class EventDelegate
 
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
-	public MonoBehaviour target { get { return mTarget; } }
-	public string methodName { get { return mMethodName; } }
-
 	// One slot per parameter of the method, each expecting the parameter's type.
 	public Parameter[] parameters {
 		get {
@@ -80,8 +77,6 @@ public class EventDelegate
 		return mTarget == d.mTarget && mMethodName == d.mMethodName;
 	}
 
-	public override int GetHashCode() { return mCallback != null ? mCallback.GetHashCode() : (mMethodName ?? "").GetHashCode(); }
-
 	// Runs every delegate in the list; a delegate may change the list while it runs.
 	public static void Execute(List<EventDelegate> list)
 	{
@@ -109,8 +104,4 @@ public class EventDelegate
 		list.Add(del);
 		return del;
 	}
-
-	public static void Set(List<EventDelegate> list, Callback callback) { list.Clear(); Add(list, callback); }
-
-	public static bool Remove(List<EventDelegate> list, Callback callback) { return list.Remove(new EventDelegate(callback)); }
 }

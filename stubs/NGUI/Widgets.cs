@@ -2,14 +2,10 @@
 // they only keep what the scripts set (text, colour, sprite names, fonts, panel order); nothing is drawn.
 using UnityEngine;
 
-public abstract class UIRect : MonoBehaviour
-{
-	public float alpha { get; set; } = 1f;
-}
+public abstract class UIRect : MonoBehaviour { }
 
 public class UIWidget : UIRect
 {
-	public int depth { get; set; }
 	public Color color { get; set; } = Color.white;
 	public virtual void MakePixelPerfect() { }
 }
@@ -44,6 +40,5 @@ public class UIFont : MonoBehaviour
 
 public class UIPanel : UIRect
 {
-	public int depth { get; set; }
 	public int sortingOrder { get; set; }
 }

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public partial class GameObject : Object
 	{
 		internal readonly List<Component> comps = new List<Component>();
@@ -15,8 +13,6 @@ namespace UnityEngine
 		Transform tr;
 		public int layer;
 		public string tag = "Untagged";
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name) : this(name, true) { }
 
@@ -37,8 +33,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return tr; } }
-
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get { return self; } }
 
@@ -63,8 +57,6 @@ namespace UnityEngine
 			self = value;
 			Player.Sync(this);
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -113,23 +105,6 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect<T>(true, includeInactive, false); }
 
-		public T GetComponentInParent<T>()
-		{
-			for (var t = tr; t != null; t = t.parent)
-				if (t.gameObject.Local(false) && t.gameObject.GetComponent<T>() is T c && c != null)
-					return c;
-			return default(T);
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			var r = new List<T>();
-			for (var t = tr; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.Local(false))
-					r.AddRange(t.gameObject.GetComponents<T>());
-			return r.ToArray();
-		}
-
 		T[] Collect<T>(bool deep, bool inactive, bool any)
 		{
 			var r = new List<T>();
@@ -157,20 +132,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value) { Player.Send(this, methodName, value, true, true); }
 
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Player.Send(this, methodName, value, true, options == SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, SendMessageOptions options) { Player.Send(this, methodName, null, false, options == SendMessageOptions.RequireReceiver); }
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Walk(this, g =>
-			{
-				if (g.Local(true))
-					Player.Send(g, methodName, value, value != null, false);
-				return true;
-			});
-		}
-
 		public static GameObject Find(string name)
 		{
 			var path = name.TrimStart('/').Split('/');
@@ -191,31 +152,11 @@ namespace UnityEngine
 
 		public Transform transform { get { return gameObject.transform; } }
 
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-
-		public bool CompareTag(string t) { return gameObject.tag == t; }
-
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-
-		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return gameObject.GetComponentsInParent<T>(includeInactive); }
-
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.BroadcastMessage(methodName, value, options); }
 	}
 
 	public partial class Behaviour : Component
@@ -235,8 +176,6 @@ namespace UnityEngine
 					Player.SyncComp(this);
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return on; } }
 	}
 
 	public partial class Transform : Component, IEnumerable
@@ -265,10 +204,6 @@ namespace UnityEngine
 			get { return up == null ? localPosition : up.position + localPosition; }
 			set { localPosition = up == null ? value : value - up.position; }
 		}
-
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-
-		public Vector3 localEulerAngles { get; set; }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 
@@ -313,34 +248,12 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform FindChild(string name) { return Find(name); }
-
 		public bool IsChildOf(Transform p)
 		{
 			for (var t = this; t != null; t = t.up)
 				if (t == p)
 					return true;
 			return false;
-		}
-
-		public int GetSiblingIndex() { return up == null ? 0 : up.kids.IndexOf(this); }
-
-		public void SetSiblingIndex(int i)
-		{
-			if (up == null)
-				return;
-			up.kids.Remove(this);
-			up.kids.Insert(Math.Min(Math.Max(i, 0), up.kids.Count), this);
-		}
-
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-		public void DetachChildren()
-		{
-			foreach (var k in kids.ToArray())
-				k.SetParent(null);
 		}
 	}
 }

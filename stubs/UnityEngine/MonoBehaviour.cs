@@ -43,19 +43,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void StopCoroutine(string methodName) { Player.routines.ForEach(c => { if (c.owner == this && c.method == methodName) c.done = true; }); }
-
-		public void StopCoroutine(IEnumerator routine) { Player.routines.ForEach(c => { if (c.e == routine) c.done = true; }); }
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				routine.done = true;
-		}
-
 		public void StopAllCoroutines() { Player.routines.ForEach(c => { if (c.owner == this) c.done = true; }); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public partial class YieldInstruction { }
@@ -78,24 +66,8 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public partial class WaitForSecondsRealtime : WaitForSeconds
-	{
-		public WaitForSecondsRealtime(float time) : base(time) { }
-	}
-
-	public partial class WaitForEndOfFrame : YieldInstruction { }
-
-	public partial class WaitForFixedUpdate : YieldInstruction { }
-
 	public partial class WaitUntil : YieldInstruction
 	{
 		internal Func<bool> test;
-
-		public WaitUntil(Func<bool> predicate) { test = predicate; }
-	}
-
-	public partial class WaitWhile : WaitUntil
-	{
-		public WaitWhile(Func<bool> predicate) : base(() => !predicate()) { }
 	}
 }

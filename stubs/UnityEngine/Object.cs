@@ -20,10 +20,6 @@ namespace UnityEngine
 			set { if (this is Component c) c.gameObject._name = value; else _name = value; }
 		}
 
-		public int GetInstanceID() { return id; }
-
-		public override string ToString() { return Alive(this) ? name + " (" + GetType().FullName + ")" : "null"; }
-
 		public override bool Equals(object o) { return o is Object x ? this == x : o == null && !Alive(this); }
 
 		public override int GetHashCode() { return id; }
@@ -56,24 +52,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
-
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent); }
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			var o = (T)Clone(original, null);
-			var t = o is Component c ? c.transform : (o as GameObject)?.transform;
-			if (t != null)
-			{
-				t.position = position;
-				t.rotation = rotation;
-			}
-			return o;
-		}
-
-		public static Object Instantiate(Object original) { return Clone(original, null); }
-
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent); }
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 

@@ -84,14 +84,6 @@ namespace UnityEngine
 			return g;
 		}
 
-		/// <summary>Sends OnApplicationPause(paused) to every component of the active objects.</summary>
-		public static void Pause(bool paused)
-		{
-			foreach (var b in Live())
-				if (b.awoken)
-					Call(b, "OnApplicationPause", paused);
-		}
-
 		/// <summary>Destroys every object (no messages) and forgets scenes, setups, assets, coroutines; clock to 0.</summary>
 		public static void Reset()
 		{

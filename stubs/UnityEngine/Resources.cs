@@ -15,11 +15,7 @@ namespace UnityEngine
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
-
 		public static Object Load(string path, Type systemTypeInstance) { return File(Path.Combine(AppContext.BaseDirectory, "Resources", path), systemTypeInstance); }
-
-		public static void UnloadAsset(Object assetToUnload) { }
 
 		// Loads the asset stored at file (with or without its extension) as type; null when there is none.
 		internal static Object File(string file, Type type)
@@ -85,8 +81,6 @@ namespace UnityEngine
 	{
 		public byte[] bytes { get; internal set; }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
-
-		public override string ToString() { return text; }
 	}
 
 	public partial class Texture : Object
@@ -94,8 +88,6 @@ namespace UnityEngine
 		public int width { get; protected set; }
 		public int height { get; protected set; }
 	}
-
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
 	public partial class Texture2D : Texture
 	{
@@ -105,15 +97,9 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
 
 		public void Apply() { }
-
-		public byte[] EncodeToPNG() { return new byte[0]; }
-
-		public bool LoadImage(byte[] data) { return true; }
 	}
 
 	public partial class RenderTexture : Texture
@@ -125,8 +111,6 @@ namespace UnityEngine
 			this.width = width;
 			this.height = height;
 		}
-
-		public void Release() { }
 	}
 
 	public partial class Sprite : Object
@@ -140,25 +124,12 @@ namespace UnityEngine
 
 	public partial class Font : Object
 	{
-		public Font() { }
-
 		public Font(string name) { this.name = name; }
 	}
 
 	public partial class Camera : Behaviour
 	{
-		public int cullingMask = -1;
 		public RenderTexture targetTexture;
-		public float orthographicSize = 1f, depth;
-
-		public static Camera main
-		{
-			get
-			{
-				var all = FindObjectsOfType<Camera>();
-				return Array.Find(all, c => c.CompareTag("MainCamera")) ?? (all.Length > 0 ? all[0] : null);
-			}
-		}
 
 		public void Render() { }
 	}
@@ -172,19 +143,13 @@ namespace UnityEngine
 
 		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
 
-		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-
 		public Object LoadAsset(string name, Type type) { return dir == null ? null : Resources.File(Path.Combine(dir, Path.GetFileName(name)), type); }
-
-		public bool Contains(string name) { return LoadAsset(name) != null; }
 
 		public void Unload(bool unloadAllLoadedObjects) { dir = null; }
 	}
 
 	public static partial class Caching
 	{
-		public static bool ready { get { return true; } }
-
 		internal static string Folder(string url, int version)
 		{
 			var s = new StringBuilder();

@@ -4,16 +4,12 @@ using System;
 
 namespace UnityEngine.UI
 {
-	public partial class Graphic : MonoBehaviour
-	{
-		public Color color = Color.white;
-	}
+	public partial class Graphic : MonoBehaviour { }
 
 	public partial class Text : Graphic
 	{
 		public string text;
 		public Font font;
-		public int fontSize = 14;
 	}
 
 	public partial class Image : Graphic
@@ -24,11 +20,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
-
 	public delegate void UnityAction<T0>(T0 arg0);
-
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
 
 namespace UnityEngine.SceneManagement

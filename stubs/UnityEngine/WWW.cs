@@ -9,7 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public partial class WWW : IDisposable
+	public partial class WWW
 	{
 		static readonly Dictionary<string, HttpClient> clients = new Dictionary<string, HttpClient>();
 
@@ -17,8 +17,6 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; } = new byte[0];
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public AssetBundle assetBundle { get; private set; }
 
 		public WWW(string url)
@@ -83,13 +81,5 @@ namespace UnityEngine
 			}
 			return new WWW(url, AssetBundle.LoadFromFile(dst), null);
 		}
-
-		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return LoadFromCacheOrDownload(url, version); }
-
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
-
-		public void Dispose() { }
 	}
 }
