@@ -123,10 +123,4 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public partial class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public partial class RequireComponent : Attribute
-	{
-		public Type m_Type0, m_Type1, m_Type2;
-	}
 }

@@ -67,10 +67,6 @@ namespace UnityEngine
 				Debug.LogError("AddComponent failed: " + type.Name);
 				return null;
 			}
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (need != null && GetComponent(need) == null)
-						AddComponent(need);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			comps.Add(c);

@@ -65,9 +65,4 @@ namespace UnityEngine
 
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	public partial class WaitUntil : YieldInstruction
-	{
-		internal Func<bool> test;
-	}
 }

@@ -245,7 +245,7 @@ namespace UnityEngine
 				co.done = true;
 				return;
 			}
-			if (co.wait is WaitForSeconds && now + 1e-6 < co.until || co.wait is Coroutine c && !c.done || co.wait is WaitUntil u && !u.test())
+			if (co.wait is WaitForSeconds && now + 1e-6 < co.until || co.wait is Coroutine c && !c.done)
 				return;
 			co.last = frame;
 			try
