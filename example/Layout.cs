@@ -102,8 +102,13 @@ public partial class Host
 			l.sharePopup.transform.parent = l.transform.parent;
 			l.lookChangePopup.transform.parent = l.transform.parent;
 		});
-		// The preview stage is hidden until a press shows it (the previewOn animation).
-		Player.Setup<previewManager>(p => p.obj.gameObject.SetActive(false));
+		// The preview stage, with its own preview character, is hidden until a press shows it (the previewOn
+		// animation).
+		Player.Setup<previewManager>(p => {
+			p.obj.gameObject.SetActive(false);
+			p.prevChar.transform.SetParent(p.obj);
+			p.prevChar.isPreview = true;
+		});
 		// My room's premium packs: the premium package (button and room entry), the date looks (the dress
 		// button and the date-looks tab).
 		Player.Setup<premiumPopUp>(p => p.itemIDs = p.name == "premiumPop3" || p.name == "premiumPop4"

@@ -136,8 +136,11 @@ public class MyRoomTests
 		Harness.Run("tap basicLooks.items[3].OnPress true");
 		Assert.Equal("110004", Room.basicLooks.previewObj.getCurItemID());
 		Assert.Equal("previewOn", Room.basicLooks.charAnim.state);
+		Assert.Equal("110004", Room.basicLooks.previewObj.prevChar.cloth.spriteName);
 		Harness.Run("tap basicLooks.items[3].OnPress false");
 		Assert.Equal("previewOff", Room.basicLooks.charAnim.state);
+		// Only the preview stage wore the look: the room still shows what is saved.
+		Assert.DoesNotContain("cloth: 110004", Harness.Show());
 	}
 
 	// J13: too little gold buys nothing and offers the gold charge popup.
