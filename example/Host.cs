@@ -197,6 +197,13 @@ public partial class Host
 				var m = Method(c, method, args);
 				if (m == null)
 					continue;
+				// A handler that the layout wires to buttons is reached only through a shown, enabled one.
+				var wired = Roots().SelectMany(r => r.GetComponentsInChildren<UIButton>(true))
+					.Where(b => b.onClick.Any(d => d.target == c && d.methodName == m.Name)).ToList();
+				if (wired.Count > 0 && !wired.Any(b => b.gameObject.activeInHierarchy && b.isEnabled)) {
+					Console.WriteLine("tap: the button of " + method + " is hidden or disabled");
+					return;
+				}
 				object r = m.Invoke(c, Args(m, args));
 				if (r is IEnumerator)
 					c.StartCoroutine((IEnumerator)r);

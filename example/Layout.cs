@@ -26,9 +26,23 @@ public partial class Host
 		});
 		Player.Setup<DevelopModeManager>(d => {
 			d.isDebugMode = DebugPanel;
-			// The toggles' labels sit on the panel.
+			// The toggles' labels and the buttons sit on the panel.
 			d.enableSkipLabel.transform.SetParent(d.debugObj.transform);
 			d.enableVideoUnlockLabel.transform.SetParent(d.debugObj.transform);
+			foreach (var m in new[] { "enableSkipBtnClick", "UnlockAlbumBtnClick", "dataClearBtnClick", "gainGold", "enableVideoUnlockBtnClick" }) {
+				var btn = new GameObject(m);
+				btn.transform.SetParent(d.debugObj.transform);
+				Wire(btn, d, m);
+			}
+		});
+		// The share popups' Twitter button, with its reward label on it.
+		Player.Setup<IllustSharePopUp>(p => {
+			Wire(p.twitBtn, p, "twitBtnClick");
+			p.shareRewardLabel.transform.SetParent(p.twitBtn.transform);
+		});
+		Player.Setup<lookchangesharepopup>(p => {
+			Wire(p.twitBtn, p, "twitBtnClick");
+			p.twitGoldLabel.transform.SetParent(p.twitBtn.transform);
 		});
 		// Slot i holds language i's font object: a UIFont (NGUI labels) and a FontBox (uGUI texts) with a
 		// font named after the language.
@@ -259,6 +273,14 @@ public partial class Host
 	{
 		var x = go.GetComponent<T>();
 		return x != null ? x : go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A button on go whose click runs target's handler, as the inspector wires it.
+	/// </summary>
+	static void Wire(GameObject go, MonoBehaviour target, string handler)
+	{
+		Need<UIButton>(go).onClick.Add(new EventDelegate(target, handler));
 	}
 
 	/// <summary>

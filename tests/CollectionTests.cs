@@ -183,6 +183,9 @@ public class CollectionTests
 		Assert.False(pop.twitBtn.activeSelf);
 		Assert.Contains("label message: +300 Gold", Harness.Show());
 		Harness.Run("wait 3");
+		// The share button is gone: no second payment.
+		Assert.Contains("hidden", Harness.Run("tap twitBtnClick"));
+		Assert.Equal(gold + 300, GoldManager.Gold);
 		Harness.Run("tap EndLayer");
 		Assert.Empty(Harness.Host.Layers());
 		Assert.True(d.SharedIllust.ContainsItem("illust_ending_1"));

@@ -202,11 +202,12 @@ public class ServicesTests
 			Assert.Equal("Skip\n" + state + " video\nunlock\n" + state, dev.enableSkipLabel.text + " " + dev.enableVideoUnlockLabel.text);
 			Assert.Equal(debug, Harness.Show().Contains("label enableSkipLabel: Skip\\n"));
 		}
+		// Without debug mode the panel's buttons are hidden: nothing is granted or unlocked.
+		Run("tap gainGold", "tap UnlockAlbumBtnClick");
+		Assert.Equal(debug ? 10000 : 0, GoldManager.Gold);
+		Assert.Equal(debug, Singleton<DataTable>.Instance.IsAlbumUnLock[4, 2]);
 		if (!debug)
 			return;
-		Run("tap gainGold", "tap UnlockAlbumBtnClick");
-		Assert.Equal(10000, GoldManager.Gold);
-		Assert.True(Singleton<DataTable>.Instance.IsAlbumUnLock[4, 2]);
 		Run("tap dataClearBtnClick");
 		Assert.Equal(0, GoldManager.Gold);
 		Assert.False(Singleton<DataTable>.Instance.IsAlbumUnLock[4, 2]);

@@ -4,10 +4,12 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
+	[System.Serializable]
 	public class Parameter
 	{
 		public Object obj;
@@ -30,6 +32,9 @@ public class EventDelegate
 	}
 
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
+
+	public MonoBehaviour target { get { return mTarget; } }
+	public string methodName { get { return mMethodName; } }
 
 	// One slot per parameter of the method, each expecting the parameter's type.
 	public Parameter[] parameters {
