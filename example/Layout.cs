@@ -71,6 +71,7 @@ public partial class Host
 			x.veils = Size(x.veils, 5);
 			x.puzzles = Size(x.puzzles, 5);
 			x.puzzleItemAnims = Size(x.puzzleItemAnims, 5);
+			Wire(x.bigPictureBtn, x, "bigPictureBtnClick");
 		});
 		// A piece's unlock animation is off in the scene until the code enables it.
 		Player.Setup<Animator>(a => {

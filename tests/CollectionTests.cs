@@ -152,11 +152,10 @@ public class CollectionTests
 		var x = Scene<xcollection>();
 		Assert.Equal(normal, x.puzzles[3].gameObject.activeSelf);
 		Assert.Equal(normal, x.bigPictureBtn.activeSelf);
-		if (normal) {
-			Harness.Run("tap bigPictureBtnClick");
-			Assert.True(x.IllustPop.gameObject.activeSelf);
+		Harness.Run("tap bigPictureBtnClick");
+		Assert.Equal(normal, x.IllustPop.gameObject.activeSelf);
+		if (normal)
 			Assert.Equal("illust_puzzle", x.IllustPop.illust.sprite.sprite2D.name);
-		}
 	}
 
 	// J22 (and J20's profile table outside the album): after an ending the share popup shows its
