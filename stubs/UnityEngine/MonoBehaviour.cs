@@ -32,12 +32,7 @@ namespace UnityEngine
 				{
 					int n = m.GetParameters().Length;
 					if (m.Name == methodName && typeof(IEnumerator).IsAssignableFrom(m.ReturnType) && n <= 1)
-					{
-						var co = StartCoroutine((IEnumerator)m.Invoke(this, n == 0 ? null : new[] { value }));
-						if (co != null)
-							co.method = methodName;
-						return co;
-					}
+						return StartCoroutine((IEnumerator)m.Invoke(this, n == 0 ? null : new[] { value }));
 				}
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return null;
@@ -52,7 +47,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator e;
-		internal string method;
 		internal object wait;
 		internal double until;
 		internal int last;
