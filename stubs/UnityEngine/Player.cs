@@ -171,8 +171,8 @@ namespace UnityEngine
 				b.on = false;
 				Call(b, "OnDisable");
 			}
-			if (!act)
-				routines.ForEach(r => { if (r.owner == b) r.done = true; });
+			if (!act && b is MonoBehaviour mb)
+				mb.StopAllCoroutines();
 		}
 
 		static MethodInfo Method(Type type, string name, int argc)
@@ -312,7 +312,8 @@ namespace UnityEngine
 						b.on = false;
 						Call(b, "OnDisable");
 					}
-					routines.ForEach(r => { if (r.owner == b) r.done = true; });
+					if (b is MonoBehaviour mb)
+						mb.StopAllCoroutines();
 					if (b.awoken)
 						Call(b, "OnDestroy");
 				}
