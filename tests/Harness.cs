@@ -62,14 +62,10 @@ public static class Harness
 		Player.Reset();
 		// A fresh process: the game's static handlers (story end, buy events...), the share popup's queue and
 		// the story's next scene start empty, as they would after a restart.
+		Player.ClearStaticEvents(typeof(DialogueManager).Assembly);
 		var statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-		foreach (var t in typeof(DialogueManager).Assembly.GetTypes())
-			foreach (var f in t.ContainsGenericParameters ? new System.Reflection.FieldInfo[0] : t.GetFields(statics))
-				if (!f.IsInitOnly && !f.IsLiteral && typeof(Delegate).IsAssignableFrom(f.FieldType))
-					f.SetValue(null, null);
 		typeof(lookchangesharepopup).GetField("setPopupQueue", statics).SetValue(null, null);
 		DialogueManager.nextScene = SceneList.none;
-		Player.Offline = false;
 		if (!keepPrefs || PrefsFile == null) {
 			PrefsFile = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"), "playerprefs.json");
 			Directory.CreateDirectory(Path.GetDirectoryName(PrefsFile));

@@ -103,14 +103,20 @@ namespace UnityEngine
 			Resources.cache.Clear();
 			Exceptions.Clear();
 			// The plug-in stand-ins' static events forget the handlers of the destroyed objects.
-			foreach (var t in typeof(Player).Assembly.GetTypes())
+			ClearStaticEvents(typeof(Player).Assembly);
+			now = 0;
+			frame = 0;
+			Offline = false;
+		}
+
+		/// <summary>Stand-in only: every static event and delegate field of the assembly's types starts empty, as after a restart.</summary>
+		public static void ClearStaticEvents(Assembly assembly)
+		{
+			foreach (var t in assembly.GetTypes())
 				if (!t.ContainsGenericParameters)
 					foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 						if (typeof(Delegate).IsAssignableFrom(f.FieldType) && !f.IsInitOnly)
 							f.SetValue(null, null);
-			now = 0;
-			frame = 0;
-			Offline = false;
 		}
 
 		internal static IEnumerable<GameObject> Scene()
