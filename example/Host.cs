@@ -96,7 +96,8 @@ public partial class Host
 
 	/// <summary>
 	/// The scene stack, the open layers, the gold, then every active label's text and sprite's name in the
-	/// top scene and its layers (and the developer panel when it is shown).
+	/// top scene and its layers (and the shown top bar parts and the developer panel), then the state of
+	/// each active Animator there that has played one.
 	/// </summary>
 	public string Show()
 	{
@@ -110,6 +111,9 @@ public partial class Host
 		if (scene != null)
 			roots.Add(scene);
 		roots.AddRange(layers.Where(l => scene == null || !l.transform.IsChildOf(scene.transform)).Select(l => l.gameObject));
+		var top = Root == null ? null : Root.GetComponent<MasterPopUpManager>();
+		if (top != null)
+			roots.AddRange(new[] { top.goldObj, top.chargeBtn, top.backBtn, top.titleObj, top.settingBtn }.Where(o => o.activeInHierarchy));
 		var dev = Root == null ? null : Root.GetComponent<DevelopModeManager>();
 		if (dev != null && dev.debugObj.activeInHierarchy)
 			roots.Add(dev.debugObj);
@@ -122,6 +126,10 @@ public partial class Host
 				if (!string.IsNullOrEmpty(v))
 					sb.AppendLine((w is UILabel ? "label " : "sprite ") + w.name + ": " + v.Replace("\n", "\\n"));
 			}
+		foreach (var root in roots)
+			foreach (var a in root.GetComponentsInChildren<Animator>())
+				if (a.enabled && a.state != null)
+					sb.AppendLine("animator " + a.name + ": " + a.state);
 		return sb.ToString();
 	}
 	#endregion

@@ -35,10 +35,31 @@ public partial class Host
 				Wire(btn, d, m);
 			}
 		});
-		// The share popups' Twitter button, with its reward label on it.
+		// The top bar's buttons, its balance on the gold part and its title on the title part; hidden until a
+		// scene's setTopUI shows them.
+		Player.Setup<MasterPopUpManager>(m => {
+			Array.ForEach(new[] { m.goldObj, m.chargeBtn, m.backBtn, m.titleObj, m.settingBtn }, o => o.SetActive(false));
+			Wire(m.chargeBtn, m, "chargeBtnClick");
+			Wire(m.backBtn, m, "backBtnClick");
+			Wire(m.settingBtn, m, "settingClick");
+			m.goldLabel.transform.SetParent(m.goldObj.transform);
+			m.titleLabel.transform.SetParent(m.titleObj.transform);
+		});
+		// The share popups' Twitter button, with its reward label on it; the illustration popups' buttons sit
+		// under btns, which a tap on the picture hides.
 		Player.Setup<IllustSharePopUp>(p => {
 			Wire(p.twitBtn, p, "twitBtnClick");
 			p.shareRewardLabel.transform.SetParent(p.twitBtn.transform);
+			p.twitBtn.transform.SetParent(p.btns.transform);
+		});
+		Player.Setup<albumillustpopup>(p => {
+			Wire(p.readBtn, p, "readBtnClick");
+			p.readBtn.transform.SetParent(p.btns.transform);
+		});
+		// The special date popup's OK (enter) and buy buttons.
+		Player.Setup<dateselectsppopup>(p => {
+			Wire(p.okBtn, p, "enterBtnClick");
+			Wire(p.buyBtn, p, "buyBtnClick");
 		});
 		Player.Setup<lookchangesharepopup>(p => {
 			Wire(p.twitBtn, p, "twitBtnClick");
@@ -73,10 +94,12 @@ public partial class Host
 			x.puzzleItemAnims = Size(x.puzzleItemAnims, 5);
 			Wire(x.bigPictureBtn, x, "bigPictureBtnClick");
 		});
-		// A piece's unlock animation is off in the scene until the code enables it.
+		// A piece's unlock animation is off in the scene until the code enables it, which plays it.
 		Player.Setup<Animator>(a => {
-			if (Parent<xcollection>(a) != null)
+			if (Parent<xcollection>(a) != null) {
 				a.enabled = false;
+				a.defaultState = "unlock";
+			}
 		});
 		// The album: a name per boy, a cell and a lock per boy and IsAlbumUnLock column (boy * 3 + column).
 		Player.Setup<albumManager>(a => {

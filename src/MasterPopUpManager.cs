@@ -76,6 +76,11 @@ public class MasterPopUpManager : Singleton<MasterPopUpManager> {
 		nowScene.EndScene();
 	}
 
+	public void settingClick() {
+		Singleton<baseObj>.Instance.playBtnSound(BtnSoundType.e_button);
+		openSettingpopup();
+	}
+
 	public void chargeBtnClick() {
 		Singleton<baseObj>.Instance.playBtnSound(BtnSoundType.e_button);
 		openGoldchargepopup();

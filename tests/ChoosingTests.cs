@@ -167,6 +167,8 @@ public class ChoosingTests
 		int gold = GoldManager.Gold;
 		Run("tap startBtnClick", "wait 1", "click placeBtn[1]");
 		Assert.Equal("dateselectsppopup", Layers().Last());
+		Assert.Contains("label itemName: Cafe Date Look", Harness.Show());
+		Assert.Contains("hidden", Run("tap enterBtnClick"));
 		Run("tap buyBtnClick");
 		Assert.Equal("itembuycheckpopup", Layers().Last());
 		Run("tap buyBtnClick", "tap EndLayer");

@@ -55,6 +55,7 @@ public class CollectionTests
 		Assert.True(album.illustPopup.readBtn.activeSelf);
 		Harness.Run("tap illust.OnClick");
 		Assert.False(album.illustPopup.btns.activeSelf);
+		Assert.Contains("hidden", Harness.Run("tap readBtnClick"));
 		Harness.Run("tap illust.OnClick");
 		Assert.True(album.illustPopup.btns.activeSelf);
 
@@ -72,7 +73,7 @@ public class CollectionTests
 
 	// J20: the message of a locked cell follows its column.
 	[Theory]
-	[InlineData("cells[4]", "Go on his special date to unlock.")]
+	[InlineData("cells[4]", "Go on a date with him to unlock.")]
 	[InlineData("cells[5]", "See his ending to unlock.")]
 	public void AlbumLockedCellTellsHowToUnlock(string cell, string message)
 	{
@@ -98,6 +99,7 @@ public class CollectionTests
 		Harness.Run("click cells[3]");
 		Assert.Equal("minicut_date_2", pop.illust.sprite.sprite2D.name);
 		Assert.False(pop.readBtn.activeSelf);
+		Assert.Contains("hidden", Harness.Run("tap readBtnClick"));
 		Harness.Run("tap EndLayer");
 		Harness.Run("click cells[5]");
 		Assert.Equal("illust_ending_2", pop.illust.sprite.sprite2D.name);
@@ -123,7 +125,9 @@ public class CollectionTests
 		bool[] seen = { true, false, false, true, false };
 		Assert.Equal(seen, x.puzzles.Select(p => p.gameObject.activeSelf));
 		Assert.Equal(seen.Select(s => !s), x.veils.Select(v => v.activeSelf));
-		Assert.Equal(seen, x.puzzleItemAnims.Select(a => a.enabled));
+		string show = Harness.Show();
+		Assert.Equal(seen, x.puzzleItemAnims.Select(a => show.Contains("animator " + a.name + ": unlock")));
+		Assert.Contains("label titleLabel: " + TransLanguageManager.Instance.getTranslateText("X_COLLECTION_TITLE"), show);
 		Assert.False(x.bigPictureBtn.activeSelf);
 
 		Harness.Run("click puzzles[3]");
@@ -134,7 +138,7 @@ public class CollectionTests
 		Harness.Run("tap backBtnClick");
 		Harness.Run("tap puzzleClick");
 		Harness.Run("wait 1");
-		Assert.DoesNotContain(Scene<xcollection>().puzzleItemAnims, a => a.enabled);
+		Assert.DoesNotContain("animator", Harness.Show());
 	}
 
 	// J21: piece 3 is the normal ending's, not IsEnding[3]; the big picture only when all are seen.
@@ -173,6 +177,8 @@ public class CollectionTests
 		Harness.Run("tap EndLayer");
 		Harness.Run("tap illust.OnClick");
 		Assert.False(pop.btns.activeSelf);
+		Assert.Contains("hidden", Harness.Run("tap twitBtnClick"));
+		Harness.Run("tap illust.OnClick");
 
 		int gold = GoldManager.Gold;
 		string log = Harness.Run("tap twitBtnClick");

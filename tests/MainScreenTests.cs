@@ -80,16 +80,19 @@ public class MainScreenTests : IDisposable
 		Assert.Equal(gold, host.Gold());
 	}
 
-	// J5: the settings popup opens and closes.
+	// J5: the settings popup opens and closes, from main and from the top bar of the other screens.
 	[Fact]
 	public void SettingsOpensAndCloses()
 	{
 		var host = Main();
-		Harness.Run("tap settingClick");
-		Assert.Equal("settingpopup(Clone)", Top(host));
-		Harness.Run("tap EndLayer");
-		Harness.Run("wait 1");
-		Assert.Null(Top(host));
+		foreach (var screen in new[] { "wait 0", "tap albumClick" }) {
+			Harness.Run(screen);
+			Harness.Run("tap settingClick");
+			Assert.Equal("settingpopup(Clone)", Top(host));
+			Harness.Run("tap EndLayer");
+			Harness.Run("wait 1");
+			Assert.Null(Top(host));
+		}
 	}
 
 	// J6: main opens the free gold page; the gold packs' page buys through billing, paid only by the test.
@@ -136,7 +139,7 @@ public class MainScreenTests : IDisposable
 		Assert.Equal("Videos watched today: 0/5", UnityEngine.Object.FindObjectOfType<goldchargepopup>().videoLabel.text);
 	}
 
-	// SNS buttons: 300 gold once each, the completed button (the toast on resume for an outside link), kept.
+	// SNS buttons: 300 gold once each, the completed button (the toast on the return from an outside link), kept.
 	[Theory]
 	[InlineData(0)]
 	[InlineData(3)]
@@ -147,8 +150,6 @@ public class MainScreenTests : IDisposable
 		Harness.Run("tap toggle[2].set_value true");
 		Harness.Run("click SNSShareBtn[" + i + "]");
 		Assert.Equal(600, host.Gold());
-		if (i > 0)
-			Harness.Run("tap OnApplicationPause false");
 		Assert.Equal("+300 " + Text("GOLD"), Toast());
 		Harness.Run("wait 3");
 		Harness.Run("tap EndLayer");

@@ -115,7 +115,7 @@ public class MyRoomTests
 		Harness.Run("click basicLooks.items[2].button.buyBtn");
 		Assert.Equal("itembuycheckpopup(Clone)", Layers());
 		Harness.Run("tap buyBtnClick");
-		Assert.Equal(4000, GoldManager.Gold);
+		Assert.Contains("label goldLabel: 4000", Harness.Show());
 		Assert.True(Data.ItemBuyList.ContainsItem("110003"));
 		Assert.Equal("110003", Data.ItemEquipData[0]);
 		Assert.Equal(20, Singleton<ShopManager>.Instance.getTotalCharisma());
@@ -135,10 +135,10 @@ public class MyRoomTests
 
 		Harness.Run("tap basicLooks.items[3].OnPress true");
 		Assert.Equal("110004", Room.basicLooks.previewObj.getCurItemID());
-		Assert.Equal("previewOn", Room.basicLooks.charAnim.state);
+		Assert.Contains("animator " + Room.basicLooks.charAnim.name + ": previewOn", Harness.Show());
 		Assert.Equal("110004", Room.basicLooks.previewObj.prevChar.cloth.spriteName);
 		Harness.Run("tap basicLooks.items[3].OnPress false");
-		Assert.Equal("previewOff", Room.basicLooks.charAnim.state);
+		Assert.Contains("animator " + Room.basicLooks.charAnim.name + ": previewOff", Harness.Show());
 		// Only the preview stage wore the look: the room still shows what is saved.
 		Assert.DoesNotContain("cloth: 110004", Harness.Show());
 	}

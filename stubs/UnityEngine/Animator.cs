@@ -14,6 +14,14 @@ namespace UnityEngine
 		/// <summary>Stand-in only: triggers set, in order.</summary>
 		public List<string> triggers { get; private set; } = new List<string>();
 		public float speed = 1f;
+		/// <summary>Stand-in only: the controller's default state, entered each time the Animator is enabled.</summary>
+		public string defaultState { get; set; }
+
+		void OnEnable()
+		{
+			if (defaultState != null)
+				state = defaultState;
+		}
 
 		public static int StringToHash(string name)
 		{

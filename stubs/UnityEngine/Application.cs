@@ -57,7 +57,12 @@ namespace UnityEngine
 			return d;
 		}
 
-		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
+		/// <summary>The app leaves for the link (OnApplicationPause(true)) and the player comes back on the next frame.</summary>
+		public static void OpenURL(string url)
+		{
+			Console.WriteLine("OpenURL: " + url);
+			Player.Pause(true);
+		}
 	}
 
 	public static partial class PlayerPrefs

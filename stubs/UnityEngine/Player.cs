@@ -21,6 +21,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static double now;
 		internal static int frame;
+		static bool paused;
 		static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<string, Type> scenes = new Dictionary<string, Type>();
 		internal static readonly Dictionary<string, GameObject> loaded = new Dictionary<string, GameObject>();
@@ -33,6 +34,8 @@ namespace UnityEngine
 		{
 			frame++;
 			now += frameTime;
+			if (paused)
+				Pause(false);
 			for (bool any = true; any;)
 			{
 				any = false;
@@ -68,6 +71,15 @@ namespace UnityEngine
 			do
 				Frame();
 			while (now < end);
+		}
+
+		/// <summary>OnApplicationPause to the active behaviours: true when the app goes to the background, false on its return.</summary>
+		internal static void Pause(bool pause)
+		{
+			paused = pause;
+			foreach (var b in Live())
+				if (b.on && !b.destroyed)
+					Call(b, "OnApplicationPause", pause);
 		}
 
 		public static void RegisterScene(string name, Type type) { scenes[name] = type; }
@@ -107,6 +119,7 @@ namespace UnityEngine
 			now = 0;
 			frame = 0;
 			Offline = false;
+			paused = false;
 		}
 
 		/// <summary>Stand-in only: every static event and delegate field of the assembly's types starts empty, as after a restart.</summary>
