@@ -95,9 +95,9 @@ public partial class Host
 	}
 
 	/// <summary>
-	/// The scene stack, the open layers, the gold, then every active label's text and sprite's name in the
-	/// top scene and its layers (and the shown top bar parts and the developer panel), then the state of
-	/// each active Animator there that has played one.
+	/// The scene stack, the open layers, the gold, then every active label's text (and font, where one is
+	/// set) and sprite's name, NGUI and uGUI, in the top scene and its layers (and the shown top bar parts
+	/// and the developer panel), then the state of each active Animator there that has played one.
 	/// </summary>
 	public string Show()
 	{
@@ -118,13 +118,18 @@ public partial class Host
 		if (dev != null && dev.debugObj.activeInHierarchy)
 			roots.Add(dev.debugObj);
 		foreach (var root in roots)
-			foreach (var w in root.GetComponentsInChildren<UIWidget>()) {
+			foreach (var w in root.GetComponentsInChildren<MonoBehaviour>()) {
 				if (!w.gameObject.activeInHierarchy)
 					continue;
-				string v = w is UILabel ? ((UILabel)w).text : w is UISprite ? ((UISprite)w).spriteName
-					: w is UI2DSprite && ((UI2DSprite)w).sprite2D != null ? ((UI2DSprite)w).sprite2D.name : null;
+				var label = w as UILabel;
+				var text = w as UnityEngine.UI.Text;
+				string v = label != null ? label.text : text != null ? text.text : w is UISprite ? ((UISprite)w).spriteName
+					: w is UI2DSprite && ((UI2DSprite)w).sprite2D != null ? ((UI2DSprite)w).sprite2D.name
+					: w is UnityEngine.UI.Image && ((UnityEngine.UI.Image)w).sprite != null ? ((UnityEngine.UI.Image)w).sprite.name : null;
+				// A label's font, where one is set (by the language components).
+				UnityEngine.Object font = label == null ? (text == null ? null : text.font) : label.bitmapFont != null ? label.bitmapFont : (UnityEngine.Object)label.trueTypeFont;
 				if (!string.IsNullOrEmpty(v))
-					sb.AppendLine((w is UILabel ? "label " : "sprite ") + w.name + ": " + v.Replace("\n", "\\n"));
+					sb.AppendLine((label != null || text != null ? "label " : "sprite ") + w.name + ": " + v.Replace("\n", "\\n") + (font != null ? " (font " + font.name + ")" : ""));
 			}
 		foreach (var root in roots)
 			foreach (var a in root.GetComponentsInChildren<Animator>())

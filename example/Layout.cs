@@ -3,8 +3,10 @@
 // UIPanel where the code gets one, popups placed in a scene and hidden until opened).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 public partial class Host
 {
@@ -26,6 +28,11 @@ public partial class Host
 		});
 		Player.Setup<DevelopModeManager>(d => {
 			d.isDebugMode = DebugPanel;
+			// In developer mode the debug scripts sit on the persistent root, testsc watching the top bar's gold.
+			if (DebugPanel) {
+				d.gameObject.AddComponent<datatest>();
+				d.gameObject.AddComponent<testsc>().label = d.GetComponent<MasterPopUpManager>().goldLabel;
+			}
 			// The toggles' labels and the buttons sit on the panel.
 			d.enableSkipLabel.transform.SetParent(d.debugObj.transform);
 			d.enableVideoUnlockLabel.transform.SetParent(d.debugObj.transform);
@@ -79,6 +86,18 @@ public partial class Host
 		});
 
 		// Scenes.
+		// The language components with their keys and images: the permission screen's captions (an NGUI label
+		// and a uGUI text) and its uGUI image, the intro's game logo (hidden until the code shows it).
+		Player.Setup<PermissionManager>(p => {
+			Place(p, "touchLabel", typeof(UILabel), typeof(TransLanguageNGUI)).GetComponent<TransLanguage>().TextKey = "PERMISSION_TOUCH";
+			Place(p, "permissionText", typeof(Text), typeof(TransLanguageUGUI)).GetComponent<TransLanguage>().TextKey = "PERMISSION_INFO";
+			Place(p, "permissionImage", typeof(Image), typeof(TransSpriteUGUI)).GetComponent<TransSprite>().image = Images("permission_image");
+		});
+		Player.Setup<introManager>(i => {
+			i.gameLogo.SetActive(false);
+			Need<UI2DSprite>(i.gameLogo);
+			Need<TransImageNGUI>(i.gameLogo).image = Images("game_logo");
+		});
 		// The bundle progress label is part of the loading popup.
 		Player.Setup<mainManager>(m => {
 			Need<LoadingPopUp>(m.loadingObj);
@@ -297,6 +316,28 @@ public partial class Host
 	{
 		var x = go.GetComponent<T>();
 		return x != null ? x : go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A scene object under parent with those components, so that the values set on them are in place before
+	/// their Awake, as a scene's are.
+	/// </summary>
+	static GameObject Place(Component parent, string name, params Type[] types)
+	{
+		var go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		foreach (var t in types)
+			go.AddComponent(t);
+		return go;
+	}
+
+	/// <summary>
+	/// An image per language, slot i from global/res/(language i)/; empty where that language has none.
+	/// </summary>
+	static Sprite[] Images(string name)
+	{
+		return Enumerable.Range(0, TransLanguageManager.languageCount)
+			.Select(i => Resources.Load<Sprite>("global/res/" + (TransLanguageManager.LanguageType)i + "/" + name)).ToArray();
 	}
 
 	/// <summary>

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using SaveDataType;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using static Harness;
 using Lang = TransLanguageManager.LanguageType;
@@ -15,17 +14,6 @@ public class ServicesTests
 	static string ToMain()
 	{
 		return Run("tap TouchScreen", "tap companyLogoEnd", "wait 5");
-	}
-
-	// An inactive object, so inspector data set on it is in place before Awake (as the editor would).
-	static GameObject Inactive(Transform parent, params Type[] types)
-	{
-		var go = new GameObject("obj");
-		go.transform.SetParent(parent);
-		go.SetActive(false);
-		foreach (var t in types)
-			go.AddComponent(t);
-		return go;
 	}
 
 	// J8: not cached -> ask, the resource scene loads every bundle with progress, then runs the pending action;
@@ -138,8 +126,9 @@ public class ServicesTests
 		Assert.Equal(50000, GoldManager.Gold);
 	}
 
-	// J26: the device language's table; NGUI and uGUI labels (key, comma keys with StrFormat, FormatData),
-	// images and sprites follow the language and its default fonts. J8: a language change clears the cache.
+	// J26: the device language's table; the scenes' NGUI and uGUI labels (a key, comma keys with StrFormat,
+	// FormatData), images and sprites follow the language and its default fonts. J8: a language change clears
+	// the cache.
 	[Fact]
 	public void LabelsImagesAndFontsFollowLanguage()
 	{
@@ -151,38 +140,31 @@ public class ServicesTests
 		Player.Wait(0.5f);
 		Assert.True(bundles.CacheCheck());
 
-		var root = new GameObject("texts").transform;
-		var sprites = Enumerable.Range(0, 5).Select(i => Sprite.Create(new Texture2D(2, 2) { name = "img" + i }, new Rect(), Vector2.zero)).ToArray();
-		var key = Inactive(root, typeof(UILabel), typeof(TransLanguageNGUI)).GetComponent<UILabel>();
-		var keys = Inactive(root, typeof(UILabel), typeof(TransLanguageNGUI)).GetComponent<UILabel>();
-		var data = Inactive(root, typeof(UILabel), typeof(TransLanguageNGUI)).GetComponent<UILabel>();
-		var text = Inactive(root, typeof(Text), typeof(TransLanguageUGUI)).GetComponent<Text>();
-		var image = Inactive(root, typeof(UI2DSprite), typeof(TransImageNGUI)).GetComponent<UI2DSprite>();
-		var sprite = Inactive(root, typeof(Image), typeof(TransSpriteUGUI)).GetComponent<Image>();
-		key.GetComponent<TransLanguage>().TextKey = "GOLD";
-		keys.GetComponent<TransLanguage>().TextKey = "GOLD,COMMON_OK";
-		keys.GetComponent<TransLanguage>().StrFormat = "{0}: {1}";
-		data.GetComponent<TransLanguage>().TextKey = "RESOURCE_PROGRESS";
-		data.GetComponent<TransLanguage>().FormatData = new[] { "2", "5" };
-		text.GetComponent<TransLanguage>().TextKey = "COMMON_OK";
-		image.GetComponent<TransImageNGUI>().image = sprite.GetComponent<TransSprite>().image = sprites;
-		try {
-			foreach (Transform t in root)
-				t.gameObject.SetActive(true);
-			Player.Frame();
-			Func<string> state = () => string.Join("|", key.text, keys.text, data.text, text.text, key.bitmapFont.dynamicFont.name,
-				text.font.name, image.sprite2D.name, sprite.sprite.name);
-			Assert.Equal("Gold|Gold: OK|Loading 2/5|OK|font_ENG|font_ENG|img4|img4", state());
-			// No Korean table is shipped: its keys are missing, so plain labels keep their text.
-			lang.GlobalLanguage = Lang.KOR;
-			Assert.Equal("Gold|: |Loading 2/5|OK|font_KOR|font_KOR|img0|img0", state());
-			Assert.False(bundles.CacheCheck());
-			Assert.Equal(0, bundles.bundleIdx);
-			lang.GlobalLanguage = Lang.ENG;
-			Assert.Equal("Gold|Gold: OK|Loading 2/5|OK|font_ENG|font_ENG|img4|img4", state());
-		} finally {
-			UnityEngine.Object.DestroyImmediate(root.gameObject);
-		}
+		string[] placed = { "touchLabel", "permissionText", "permissionImage" };
+		Func<string> state = () => string.Join("|", Harness.Show().Split('\n').Select(l => l.Trim()).Where(l => placed.Any(p => l.Contains(" " + p + ": "))));
+		Assert.Equal("label touchLabel: Touch the screen (font font_ENG)|label permissionText: The game asks for your permission before it starts. (font font_ENG)"
+			+ "|sprite permissionImage: permission_image", state());
+		var scene = Harness.Host.Scene().transform;
+		var keys = scene.Find("touchLabel").GetComponent<TransLanguage>();
+		var data = scene.Find("permissionText").GetComponent<TransLanguage>();
+		keys.StrFormat = "{0}: {1}";
+		keys.setText("GOLD,COMMON_OK");
+		data.FormatData = new[] { "2", "5" };
+		data.setText("RESOURCE_PROGRESS");
+		string eng = "label touchLabel: Gold: OK (font font_ENG)|label permissionText: Loading 2/5 (font font_ENG)|sprite permissionImage: permission_image";
+		Assert.Equal(eng, state());
+		// No Korean table or image is shipped: its keys are missing, so plain labels keep their text.
+		lang.GlobalLanguage = Lang.KOR;
+		Assert.Equal("label touchLabel: :  (font font_KOR)|label permissionText: Loading 2/5 (font font_KOR)", state());
+		Assert.False(bundles.CacheCheck());
+		Assert.Equal(0, bundles.bundleIdx);
+		lang.GlobalLanguage = Lang.ENG;
+		Assert.Equal(eng, state());
+
+		Run("tap TouchScreen", "tap companyLogoEnd", "wait 1");
+		Assert.Contains("sprite gameLogo: game_logo\n", Harness.Show());
+		lang.GlobalLanguage = Lang.KOR;
+		Assert.DoesNotContain("gameLogo", Harness.Show());
 	}
 
 	// J27: the panel and its toggles work only with isDebugMode; the labels show the toggles.
@@ -258,24 +240,17 @@ public class ServicesTests
 		Assert.Equal(new[] { "", "", "k" }, new[] { jag[0, 0], jag[0, 1], jag[1, 0] });
 	}
 
-	// J29: datatest logs the stored value on start; testsc logs its label once per change.
+	// J29: only in developer mode, datatest logs the stored value once at start and testsc logs the top bar's
+	// gold label once per change.
 	[Fact]
 	public void DebugScriptsLog()
 	{
 		Harness.Boot();
+		Assert.DoesNotContain("getNewData", Harness.Log);
 		MD5Prefs.mSetInt("BOOL_TYPE_DATA", 50060);
-		var go = Inactive(null, typeof(datatest), typeof(UILabel), typeof(testsc));
-		var label = go.GetComponent<UILabel>();
-		go.GetComponent<testsc>().label = label;
-		label.text = "one";
-		string log = Capture(() => {
-			go.SetActive(true);
-			Player.Wait(0.1f);
-			label.text = "two";
-			Player.Wait(0.1f);
-		});
-		UnityEngine.Object.DestroyImmediate(go);
-		Assert.Equal(new[] { "[Log] getNewData : 50060", "[Log] one", "[Log] two" },
-			log.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("[Log] ")));
+		Harness.Boot(h => h.DebugPanel = true, true);
+		string log = Harness.Log + ToMain();
+		Assert.Equal(new[] { "[Log] getNewData : 50060", "[Log] 0", "[Log] 300" },
+			log.Split('\n').Select(l => l.Trim()).Where(l => l == "[Log] getNewData : 50060" || l == "[Log] 0" || l == "[Log] 300"));
 	}
 }
