@@ -1,5 +1,6 @@
-// Stands in for UnityEngine.Animator (records the state it was told to play, its triggers and
-// speed; plays nothing and fires no animation events), AnimatorStateInfo and the 2D colliders.
+// Stands in for UnityEngine.Animator (records the state it was told to play, or its default state when
+// enabled, its triggers and speed; plays nothing and fires no animation events), AnimatorStateInfo and the 2D
+// colliders.
 using System;
 using System.Collections.Generic;
 
