@@ -72,7 +72,8 @@ public class CharacterObj : MonoBehaviour
                     {
                         loadCharacter(i, curInfo[i]); // new Character Appear;
 
-                        Transform ch = positions[i].GetChild(0);
+                        // The new wrapper is the slot's last child; a freed one stays until the frame ends.
+                        Transform ch = positions[i].GetChild(positions[i].childCount - 1);
 
                         if (ch != null)
                         {
@@ -144,7 +145,10 @@ public class CharacterObj : MonoBehaviour
         skipSetFace [pos] = false;
         skipSetMask [pos] = false;
 
-        freeCharacter(pos);
+        // A character that the new layout still shows elsewhere stays the slot's first child until its own
+        // move takes it.
+        if (prevInfo[pos] < 0 || !curInfo.Contains(prevInfo[pos]))
+            freeCharacter(pos);
 
         ColorObj cobj = Instantiate<ColorObj>(cObj);
 
@@ -180,16 +184,18 @@ public class CharacterObj : MonoBehaviour
         skipSetFace [to] = false;
         skipSetMask [to] = false;
 
-        freeCharacter(to);
-
         // Freeing the target first returns its old character to the pool before this one takes the
-        // slot.
-        characters[to] = characters[from];
-        characters[from] = null;
+        // slot, unless the new layout still shows it elsewhere: then it stays the slot's first child
+        // until its own move takes it, so characters can trade slots.
+        if (prevInfo[to] < 0 || !curInfo.Contains(prevInfo[to]))
+            freeCharacter(to);
 
         Transform ch = positions[from].GetChild(0);
 
         ch.parent = positions[to];
+
+        characters[to] = ch.GetComponent<ColorObj>().ch;
+        characters[from] = positions[from].childCount > 0 ? positions[from].GetChild(0).GetComponent<ColorObj>().ch : null;
 
         string fromPos = ((POS)from).ToString();
         string toPos = ((POS)to).ToString();

@@ -175,7 +175,8 @@ public class IllustSharePopUp : mLayer
 	{
 		Debug.Log("OnTwitterPost : "+res.IsSucceeded);
 		
-		if(res.IsSucceeded)
+		// A post that ends after the reward was paid (the button is hidden then) pays nothing more.
+		if(res.IsSucceeded && twitBtn.activeSelf)
 		{
 			OnShared();
 		}

@@ -58,9 +58,9 @@ public class OkCancelPopUp : mLayer
             OnClose();
             OnClose = null;
         }
-        // Only okBtn is cleared here, so cancelBtn gains one more Cancel handler each time this
-        // popup is set up again.
+        // Both buttons are cleared, so setting this popup up again adds each handler once.
         okBtn.onClick.Clear();
+        cancelBtn.onClick.Clear();
         base.Close();
     }
 

@@ -29,9 +29,8 @@ public class answerItem : MonoBehaviour {
 		} else {
 			button.setBtnState(EquipItemManager.ItemState.Sale);
 		}
-		// Each setItem call adds another click handler, so reusing a row makes one tap buy more
-		// than once.
-		buyBtn.onClick.Add (new EventDelegate (buyBtnClick));
+		// Added once however often the row is set up again, so one tap buys once.
+		EventDelegate.Add (buyBtn.onClick, buyBtnClick);
 	}
 
 	public void buyBtnClick(){

@@ -372,7 +372,8 @@ public class goldchargepopup : mLayer
     private void OnTwitterPost(TWResult res)
     {
         Debug.Log("OnTwitterPost : " + res.IsSucceeded);
-        if (res.IsSucceeded)
+        // A post that ends after the tweet reward was paid pays nothing more.
+        if (res.IsSucceeded && !DataTable.Instance.IsCompleteSNSEvent[0])
         {
             TwitOnShared();
         }

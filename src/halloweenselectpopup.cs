@@ -122,9 +122,8 @@ public class halloweenselectpopup : mLayer {
 
         for (int i = 0; i < itemInfos.Length; i++)
         {
-            // Entries never filled in Init are null, so this lookup needs every slot up to
-            // itemInfos.Length to have been filled.
-            if (itemInfos[i].item.ID == itemID)
+            // Entries never filled in Init (slot 4, locked characters) are null and skipped.
+            if (itemInfos[i] != null && itemInfos[i].item.ID == itemID)
             {
                 buyedItemIdx = i;
             }

@@ -149,15 +149,15 @@ public class lookList : MonoBehaviour {
     private void ClosePreview()
     {
 
-        // Acts only while the animator is in previewOn. If normalizedTime is still below the
-        // state's length, the Off trigger is set; otherwise previewOff plays directly. In both
-        // cases previewDeActive comes back.
+        // Acts only while the animator is in previewOn. While previewOn has not played through
+        // (normalizedTime below 1), the Off trigger is set; otherwise previewOff plays directly. In
+        // both cases previewDeActive comes back.
         var tInfo = charAnim.GetCurrentAnimatorStateInfo(0);
 
         if (tInfo.IsName("previewOn"))
         {
             var info = charAnim.GetCurrentAnimatorStateInfo(0);
-            if (info.length > charAnim.GetCurrentAnimatorStateInfo(0).normalizedTime)
+            if (1f > info.normalizedTime)
             {
                 charAnim.SetTrigger("Off");
             }

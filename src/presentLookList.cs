@@ -97,10 +97,11 @@ public class presentLookList : lookList
 		}
 		
 		// A purchase from another screen may name an item not in this list; equipping then stops
-		// after logging.
+		// after logging, and the flag is dropped so the next manual change still shows its popup.
 		if(idx < 0)
 		{
 			Debug.LogError("[lego] presentLookList OnItemBuy Can't find item. itemID : " + itemID);
+			isShare = false;
 			return;
 		}
 		

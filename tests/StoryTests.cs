@@ -143,6 +143,29 @@ public class StoryTests
 		Assert.Equal("main", endScene);
 	}
 
+	// J10: characters that trade slots in one row both stay, each in the other's slot, and one that moves
+	// aside for a newcomer stays too; every slot's wrapper holds the character the slot records.
+	[Theory]
+	[InlineData(Chidx.B2, Chidx.G1)]
+	[InlineData(Chidx.B3, Chidx.G1)]
+	public void CharactersTradeSlotsAndMoveAside(Chidx left, Chidx center)
+	{
+		ToMain();
+		var o = Play(DialogueManager.FolderCategory.prologue, "prologue", null).storyObj;
+		Harness.Run("tap OnTouch", "tap OnTouch", "tap OnTouch");
+		Assert.Equal(new[] { 0, 2, 1 }, o.character.curInfo);
+		Harness.Run("tap storyObj.character.setCharacter " + left + " " + center + " B1 1", "wait 1");
+		var ch = o.character;
+		var pool = o.characterPool.characterPool;
+		Assert.Equal(new[] { pool[(int)left], pool[(int)center], pool[(int)Chidx.B1] }, ch.characters);
+		for (int i = 0; i < 3; i++) {
+			Assert.Equal(1, ch.positions[i].childCount);
+			Assert.Same(ch.characters[i], ch.positions[i].GetChild(0).GetComponent<ColorObj>().ch);
+			Assert.Same(ch.positions[i].GetChild(0).GetComponent<ColorObj>().obj, ch.characters[i].transform.parent);
+		}
+		Assert.Equal("LeftToCenter", ch.anims[1].state);
+	}
+
 	// J10 choices (episode1_1: answer 0 pleases boy 0 by 10): the answer button is offered only with his
 	// answer item and marks the answer; taps wait for the choice to close; only the right pick pays, and
 	// not in a replay (a story without end handlers).

@@ -14,7 +14,7 @@ namespace SaveDataType
         private string _key = string.Empty;
 
         /// <summary>
-        /// Constructor
+        /// Constructor; each row takes the length of its default row when load is given the defaults.
         /// </summary>
         public stringJaggedArray(string key, int length)
         {
@@ -152,6 +152,8 @@ namespace SaveDataType
                 for (int i = 0; i < defaultValue.GetLength(0); i++)
                 {
                     _defaultValue[i] = new string[defaultValue[i].Length];
+                    if (_data[i] == null)
+                        _data[i] = new string[defaultValue[i].Length];
                     for (int j = 0; j < defaultValue[i].Length; j++)
                     {
                         _defaultValue[i][j] = defaultValue[i][j];
