@@ -72,7 +72,8 @@ public class CharacterObj : MonoBehaviour
                     {
                         loadCharacter(i, curInfo[i]); // new Character Appear;
 
-                        // The new wrapper is the slot's last child; a freed one stays until the frame ends.
+                        // The new wrapper is the slot's last child: a freed one stays until the frame ends,
+                        // a kept one until its move.
                         Transform ch = positions[i].GetChild(positions[i].childCount - 1);
 
                         if (ch != null)
